@@ -74,14 +74,14 @@ namespace Dravatia.FoodMaker
 
         public bool IsSoundOn
         {
-            // Any volume above zero counts as on; the setter only ever writes 0 or 1.
+            // Any volume above zero counts as on; the setter only ever writes 0 or 1, and saves it.
             get { return m_sfxManager.Volume > 0f; }
-            set { m_sfxManager.Volume = value ? 1f : 0f; }
+            set { m_sfxManager.Volume = m_ptdPersister.SoundVolume = value ? 1f : 0f; m_persisters.SaveAll(); }
         }
         public bool IsBGMOn
         {
             get { return m_sfxManager.BGMVolume > 0f; }
-            set { m_sfxManager.BGMVolume = value ? 1f : 0f; }
+            set { m_sfxManager.BGMVolume = m_ptdPersister.BGMVolume = value ? 1f : 0f; m_persisters.SaveAll(); }
         }
         public bool ShouldShowAds()
         {
