@@ -16,7 +16,12 @@ namespace Dravatia.FoodMaker.Example {
 			Console.WriteLine("-- " + text);
 		}
 
-		private static void Frames(PlayScene play, int count)
+		public static void Press(PlayScene play, string senderId, string eventId)
+		{
+			play.m_starter.BroadcastEvent(new BaseSenderEv(senderId, eventId));
+		}
+
+		public static void Frames(PlayScene play, int count)
 		{
 			for(int i=0; i<count; i++)
 			{
@@ -31,7 +36,7 @@ namespace Dravatia.FoodMaker.Example {
 			}
 		}
 
-		private static void Drag(PlayScene play, float x, float y)
+		public static void Drag(PlayScene play, float x, float y)
 		{
 			Say("drag the scoop by " + x + "," + y);
 			play.m_scoop.OnSwiping(new SwipeEventData(new Vector2(x, y)));
@@ -80,18 +85,18 @@ namespace Dravatia.FoodMaker.Example {
 			Say("music " + system.GetCurrentBGM());
 
 			Say("pick flavor 3 (the flavor button itself is no flavor), press the panel for 3 seconds");
-			play.m_starter.BroadcastEvent(new BaseSenderEv("flavor3", "flavor3"));
-			play.m_starter.BroadcastEvent(new BaseSenderEv("buttonflavor", "flavor7"));
-			play.m_starter.BroadcastEvent(new BaseSenderEv("icepanel", "ev_panel_press"));
+			Press(play, "flavor3", "flavor3");
+			Press(play, "buttonflavor", "flavor7");
+			Press(play, "icepanel", "ev_panel_press");
 			Say("mask enabled " + play.m_mask.enabled);
 			Frames(play, 6);
-			play.m_starter.BroadcastEvent(new BaseSenderEv("icepanel", "ev_panel_release"));
+			Press(play, "icepanel", "ev_panel_release");
 			Frames(play, 2);
 			Say("pick flavor 5 and press until the fill is locked, then release");
-			play.m_starter.BroadcastEvent(new BaseSenderEv("flavor5", "flavor5"));
-			play.m_starter.BroadcastEvent(new BaseSenderEv("icepanel", "ev_panel_press"));
+			Press(play, "flavor5", "flavor5");
+			Press(play, "icepanel", "ev_panel_press");
 			Frames(play, 9);
-			play.m_starter.BroadcastEvent(new BaseSenderEv("icepanel", "ev_panel_release"));
+			Press(play, "icepanel", "ev_panel_release");
 			Frames(play, 2);
 			Say("mask enabled " + play.m_mask.enabled);
 
@@ -107,9 +112,9 @@ namespace Dravatia.FoodMaker.Example {
 			play.m_popsicle.gameObject.SetActive(false);
 			play.m_maskEnable.gameObject.SetActive(false);
 			play.m_adCounter.gameObject.SetActive(false);
-			play.m_starter.BroadcastEvent(new BaseSenderEv("flavor9", "flavor9"));
-			play.m_starter.BroadcastEvent(new BaseSenderEv("icepanel", "ev_panel_press"));
-			play.m_starter.BroadcastEvent(new BaseSenderEv("scoop", "ev_done"));
+			Press(play, "flavor9", "flavor9");
+			Press(play, "icepanel", "ev_panel_press");
+			Press(play, "scoop", "ev_done");
 			Frames(play, 1);
 			Say("mask enabled " + play.m_mask.enabled);
 
