@@ -57,7 +57,7 @@ public class SystemTests {
 	{
 		m_system.m_isUsingOneBGM = true;
 		Start();
-		Assert.Contains("play bg_kids_menu", Load("play"));
+		Assert.Equal("load scene play\nstop bg_kids_gameplay\nplay bg_kids_menu at volume 1\n", Load("play"));
 		Assert.Equal("load scene menu\n", Load("menu"));
 		Assert.Equal("bg_kids_menu", m_system.GetCurrentBGM());
 	}

@@ -64,8 +64,7 @@ namespace Dravatia.FoodMaker {
 					for(int i=0; i<m_scoopAreas.Count; i++)
 					{
 						RectTransform rt = m_scoopAreas[i];
-						// There is no break here, so overlapping several areas in one frame sends
-						// the scoop and target-name events once per area.
+						// The first overlapped area takes the scoop, so one pickup is reported once.
 						if( m_myArea.RectAgainstRoot().Intersects(rt.RectAgainstRoot() ) )
 						{
 							m_isScooping = true;
@@ -77,6 +76,7 @@ namespace Dravatia.FoodMaker {
 							BaseSenderEv sendEvTargetName = new BaseSenderEv(m_scoopTargetNameEv);
 							sendEvTargetName.m_eventId += rt.gameObject.name;
 							BroadcastEvent(sendEvTargetName);
+							break;
 						}
 					}
 				}

@@ -262,11 +262,12 @@ namespace Dravatia.FoodMaker
         {
             base.OnChangeScene(index);
             // In single-track mode the menu track plays in every scene and is started only if
-            // silent, so scene changes never restart it.
+            // silent, so scene changes never restart it; the gameplay track from startup stops.
             if (m_isUsingOneBGM)
             {
                 if(!m_sfxManager.IsSoundPlaying(m_bgmMenu))
                 {
+                    m_sfxManager.StopAudioByName(m_bgmGame);
                     m_sfxManager.PlaySound(m_bgmMenu);
                     m_currentBGM = m_bgmMenu;
                 }

@@ -144,7 +144,8 @@ namespace Dravatia.IceCream {
 			}
 
 			Image img = null;
-			img = m_colorFillImages[m_lastIndex];
+			if(m_lastIndex >= 0)
+				img = m_colorFillImages[m_lastIndex];
 			m_panelPressed = 0;
 		}
 

@@ -13,8 +13,8 @@ namespace Norvelix.Audio {
 	}
 
 	/// <summary>
-	/// The two names given to SetBGMName are music: one music track plays at a time, at BGMVolume.
-	/// Every other name is an effect, at Volume.
+	/// The two names given to SetBGMName are music, at BGMVolume; every other name is an effect, at
+	/// Volume. A sound plays until it is stopped by name, so two tracks can overlap.
 	/// </summary>
 	public class SfxManager {
 		public float Volume { get; set; } = 1f;
@@ -31,7 +31,7 @@ namespace Norvelix.Audio {
 		public void PlaySound(string name)
 		{
 			bool isBGM = Array.IndexOf(m_bgmNames, name) >= 0;
-			m_playing.RemoveAll(playing => playing == name || (isBGM && Array.IndexOf(m_bgmNames, playing) >= 0));
+			m_playing.Remove(name);
 			m_playing.Add(name);
 			MonoBehaviour.print("play " + name + " at volume " + (isBGM ? BGMVolume : Volume));
 		}
