@@ -143,9 +143,6 @@ namespace Dravatia.IceCream {
 				return;
 			}
 
-			Image img = null;
-			if(m_lastIndex >= 0)
-				img = m_colorFillImages[m_lastIndex];
 			m_panelPressed = 0;
 		}
 
