@@ -181,8 +181,7 @@ namespace Dravatia.FoodMaker
 
                 if (ShouldShowAds())
                 {
-                    AdSystem adSystem = gameEngine.GetSystem<AdSystem>();
-                    AdRewardManager adReward = adSystem.GetManager<AdRewardManager>();
+                    AdRewardManager adReward = m_adsSystem.GetManager<AdRewardManager>();
                     if (m_rewardFb.m_shouldLoad)
                     {
                         adReward.Add(new FBAdsReward(m_rewardFb, adReward));
